@@ -55,7 +55,7 @@ namespace JalsaNix.Plugins.Helpers
                 {86400, () => Translations.RelativeTimeAboutMonth},
                 {525600, () => string.Format(Translations.RelativeTimeAboutMonths, Math.Floor(Math.Abs(oSpan.TotalDays/30)))},
                 {1051200, () => Translations.RelativeTimeAboutYear},
-                {double.MaxValue, () => string.Format(Translations.RelativeTimeAboutYears, Math.Ceiling(Math.Abs(oSpan.TotalDays/365)))}
+                {double.MaxValue, () => string.Format(Translations.RelativeTimeAboutYears, Math.Floor(Math.Abs(oSpan.TotalDays/365)))}
             };
 
             // The double.MaxValue entry makes First always find a match, so any finite span yields
