@@ -79,6 +79,7 @@ namespace JalsaNix.Plugins.ViewModels
 				isBusy = value;
 				RaisePropertyChanged(nameof(IsBusy));
 				RaisePropertyChanged(nameof(IsNotBusy));
+				UploadFlightCommand.RaiseCanExecuteChanged();
 			}
         }
 
