@@ -368,9 +368,11 @@ namespace JalsaNix.Plugins.ViewModels
 				if (selFlight != null && selFlight.FileInfo.Exists)
 				{
 					Styles.Helpers.FileHelper.DeleteFile(selFlight.FileInfo);
-					// The flight is removed from the visible list only, so it stays in the list
-					// used for searching.
+					// The flight leaves the list used for searching too, so it does not come back.
 					Flights.Remove(selFlight);
+					originalList.Remove(selFlight);
+					RaisePropertyChanged(nameof(TotalCount));
+					RaisePropertyChanged(nameof(FilteredCount));
 				}
 			}
 			catch (Exception)
