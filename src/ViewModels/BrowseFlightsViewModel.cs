@@ -465,8 +465,8 @@ namespace JalsaNix.Plugins.ViewModels
 		}
 
 		/// <summary>
-		/// Photos are cleared for each new selection, but the KML, row count and licence stay from
-		/// the previous flight when the archive lacks those entries.
+		/// Photos, KML, row count and licence are cleared for each new selection, so a flight whose
+		/// archive lacks those entries shows none of the previous flight's.
 		/// </summary>
 		private void showDetail()
 		{
@@ -475,6 +475,9 @@ namespace JalsaNix.Plugins.ViewModels
 				return;
 			}
 			Photos.Clear();
+			KmlContent = string.Empty;
+			Rows = 0;
+			LicenseInfo = string.Empty;
 			// The archive is disposed after the loop, so an exception while reading leaves it
 			// open.
 			ZipFile z = new ZipFile(SelectedFlight.FileInfo.FullName);
