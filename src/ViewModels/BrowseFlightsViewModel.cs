@@ -549,7 +549,7 @@ namespace JalsaNix.Plugins.ViewModels
 
 		private void readCsv(ZipEntry entry)
 		{
-			// Counts every record the reader returns, so a header row is counted as well.
+			// Counts the data rows: the first record, the header row, is read before counting.
 			int rows = 0;
 			using (CrcCalculatorStream stream = entry.OpenReader())
 			{
@@ -561,6 +561,7 @@ namespace JalsaNix.Plugins.ViewModels
 					{
 						// Log rows are separated by semicolons, not commas.
 						csv.Configuration.Delimiter = ";";
+						csv.Read();
 						while (csv.Read())
 							rows++;
 					}
