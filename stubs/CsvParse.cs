@@ -38,12 +38,10 @@ namespace ComLib.CsvParse
 
 		private void Load()
 		{
-			Data.Clear();
 			using (var reader = isFilePath ? (TextReader)new StreamReader(contentOrFilePath) : new StringReader(contentOrFilePath))
 			using (var csv = new CsvReader(reader, CultureInfo.InvariantCulture))
 			{
 				csv.Configuration.Delimiter = settings.Separator;
-				csv.Configuration.HasHeaderRecord = settings.ContainsHeaders;
 				if (settings.ContainsHeaders && csv.Read())
 					csv.ReadHeader();
 				while (csv.Read())
