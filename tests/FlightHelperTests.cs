@@ -1,5 +1,6 @@
 using System;
 using System.Globalization;
+using System.IO;
 using System.Threading;
 using JalsaNix.Plugins.Helpers;
 using Xunit;
@@ -52,6 +53,7 @@ namespace JalsaNix.Plugins.Tests
 			Assert.Equal(waypoints[0].Time, waypoints[1].Time);
 
 			Assert.Empty(FlightHelper.GetFlightWaypoint(escaping));
+			File.Open(single, FileMode.Open, FileAccess.ReadWrite, FileShare.None).Dispose();
 		}
 
 		[Fact]
@@ -64,6 +66,8 @@ namespace JalsaNix.Plugins.Tests
 			Assert.Equal(string.Empty, FlightHelper.GetLicenseMail(missing));
 			Assert.Equal(string.Empty, FlightHelper.GetLicenseMail(threeFields));
 			Assert.Equal(string.Empty, FlightHelper.GetLicenseMail(noAt));
+			// The archive is released again, so nothing keeps it locked afterwards.
+			File.Open(threeFields, FileMode.Open, FileAccess.ReadWrite, FileShare.None).Dispose();
 		}
 	}
 }

@@ -22,15 +22,17 @@ namespace JalsaNix.Plugins.Helpers
         {
             string email = string.Empty;
 
-            ZipFile ZalsaZa = new ZipFile(zipFilename);
-            ZipEntry license = ZalsaZa.Entries.Where(e => e.FileName.Equals("License.lic")).FirstOrDefault();
-            if (license != null)
+            using (ZipFile ZalsaZa = new ZipFile(zipFilename))
             {
-                // Extraction overwrites any License.lic already in the working directory.
-                license.Extract(Environment.CurrentDirectory, ExtractExistingFileAction.OverwriteSilently);
-                string[] barFile = File.ReadAllText(Path.Combine(Environment.CurrentDirectory, "License.lic")).Split('|');
-                if (barFile.Length == 4 && barFile[1].Contains("@"))
-                    email = barFile[1];
+                ZipEntry license = ZalsaZa.Entries.Where(e => e.FileName.Equals("License.lic")).FirstOrDefault();
+                if (license != null)
+                {
+                    // Extraction overwrites any License.lic already in the working directory.
+                    license.Extract(Environment.CurrentDirectory, ExtractExistingFileAction.OverwriteSilently);
+                    string[] barFile = File.ReadAllText(Path.Combine(Environment.CurrentDirectory, "License.lic")).Split('|');
+                    if (barFile.Length == 4 && barFile[1].Contains("@"))
+                        email = barFile[1];
+                }
             }
 
             return email;
@@ -40,39 +42,41 @@ namespace JalsaNix.Plugins.Helpers
         {
             var waypoints = new List<FlightWaypoint>();
 
-            ZipFile ZalsaZa = new ZipFile(zipFilename);
-            // Only the first .csv entry is read, and only when its path resolves inside the
-            // working directory.
-            ZipEntry license = ZalsaZa.Entries.Where(e => e.FileName.EndsWith(".csv")).FirstOrDefault();
-            if (license != null && IsInsideFolder(Environment.CurrentDirectory, license.FileName))
+            using (ZipFile ZalsaZa = new ZipFile(zipFilename))
             {
-                license.Extract(Environment.CurrentDirectory, ExtractExistingFileAction.OverwriteSilently);
-
-                CsvConfig config1 = new CsvConfig();
-                config1.ContainsHeaders = true;
-                config1.IsReadOnly = true;
-                config1.Separator = ";";
-
-                // Rows exclude the header line; the file must hold at least one data row or
-                // indexing fails. With a single row, both waypoints are built from it.
-                CsvDoc doc = new CsvDoc(Environment.CurrentDirectory + "\\" + license.FileName, true, config1, true);
-                var first = doc.Data[0];
-                var last = doc.Data[doc.Data.Count - 1];
-                waypoints.Add(new FlightWaypoint()
+                // Only the first .csv entry is read, and only when its path resolves inside the
+                // working directory.
+                ZipEntry license = ZalsaZa.Entries.Where(e => e.FileName.EndsWith(".csv")).FirstOrDefault();
+                if (license != null && IsInsideFolder(Environment.CurrentDirectory, license.FileName))
                 {
-                    Latitude = ParseDouble(first[4].ToString()),
-                    Longitude = ParseDouble(first[5].ToString()),
-                    Description = string.Empty,
-                    Time = ParseDateTime(first[42].ToString())
-                });
-                waypoints.Add(new FlightWaypoint()
-                {
-                    Latitude = ParseDouble(last[4].ToString()),
-                    Longitude = ParseDouble(last[5].ToString()),
-                    Description = string.Empty,
-                    Time = ParseDateTime(last[42].ToString())
-                });
+                    license.Extract(Environment.CurrentDirectory, ExtractExistingFileAction.OverwriteSilently);
 
+                    CsvConfig config1 = new CsvConfig();
+                    config1.ContainsHeaders = true;
+                    config1.IsReadOnly = true;
+                    config1.Separator = ";";
+
+                    // Rows exclude the header line; the file must hold at least one data row or
+                    // indexing fails. With a single row, both waypoints are built from it.
+                    CsvDoc doc = new CsvDoc(Environment.CurrentDirectory + "\\" + license.FileName, true, config1, true);
+                    var first = doc.Data[0];
+                    var last = doc.Data[doc.Data.Count - 1];
+                    waypoints.Add(new FlightWaypoint()
+                    {
+                        Latitude = ParseDouble(first[4].ToString()),
+                        Longitude = ParseDouble(first[5].ToString()),
+                        Description = string.Empty,
+                        Time = ParseDateTime(first[42].ToString())
+                    });
+                    waypoints.Add(new FlightWaypoint()
+                    {
+                        Latitude = ParseDouble(last[4].ToString()),
+                        Longitude = ParseDouble(last[5].ToString()),
+                        Description = string.Empty,
+                        Time = ParseDateTime(last[42].ToString())
+                    });
+
+                }
             }
 
             return waypoints;
