@@ -13,6 +13,7 @@ using System.IO;
 using System.Linq;
 using System.Net.Http;
 using System.Text;
+using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Threading;
 using JalsaNix.DomainModel;
@@ -323,12 +324,23 @@ namespace JalsaNix.Plugins.ViewModels
 	        // Large archives can take a long time, so the timeout is raised to fifteen minutes.
 	        client.Timeout = TimeSpan.FromMinutes(15);
 	        SaveFlightLogResponse result = null;
-	        var response = await client.PostAsJsonAsync("ScalableSaveFlightLog", request);
-	        if (response.IsSuccessStatusCode)
+	        // A network failure or the timeout leaves the result null too, so the busy flag and
+	        // timer are reset and the failure is shown.
+	        try
 	        {
-		        // A non-success status leaves the result null, which falls through to the generic
-		        // failure message.
-		        result = JsonConvert.DeserializeObject<SaveFlightLogResponse>(await response.Content.ReadAsStringAsync());
+		        var response = await client.PostAsJsonAsync("ScalableSaveFlightLog", request);
+		        if (response.IsSuccessStatusCode)
+		        {
+			        // A non-success status leaves the result null, which falls through to the generic
+			        // failure message.
+			        result = JsonConvert.DeserializeObject<SaveFlightLogResponse>(await response.Content.ReadAsStringAsync());
+		        }
+	        }
+	        catch (HttpRequestException)
+	        {
+	        }
+	        catch (TaskCanceledException)
+	        {
 	        }
 	        IsBusy = false;
 	        timer.Stop();
