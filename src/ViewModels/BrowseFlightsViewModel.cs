@@ -490,39 +490,44 @@ namespace JalsaNix.Plugins.ViewModels
 			KmlContent = string.Empty;
 			Rows = 0;
 			LicenseInfo = string.Empty;
-			// The archive is disposed after the loop, so an exception while reading leaves it
-			// open.
+			// The archive is disposed after the loop, also when reading an entry throws.
 			ZipFile z = new ZipFile(SelectedFlight.FileInfo.FullName);
-			// File sizes above the int range would overflow in this cast.
-			Dimension = (int)SelectedFlight.FileInfo.Length;
-			// The match is case-sensitive, so ".JPG" entries are neither counted nor loaded.
-			SelectedFlight.PhotosCount = z.Entries.Where(e => e.FileName.EndsWith(".jpg")).Count();
-			foreach (var entry in z.Entries)
+			try
 			{
-				var inner = new FileInfo(entry.FileName);
-				// Routing goes by extension; entries with any other extension are ignored.
-				switch (inner.Extension)
+				// File sizes above the int range would overflow in this cast.
+				Dimension = (int)SelectedFlight.FileInfo.Length;
+				// The match is case-sensitive, so ".JPG" entries are neither counted nor loaded.
+				SelectedFlight.PhotosCount = z.Entries.Where(e => e.FileName.EndsWith(".jpg")).Count();
+				foreach (var entry in z.Entries)
 				{
-					case ".kml":
-						readKml(entry);
-						break;
+					var inner = new FileInfo(entry.FileName);
+					// Routing goes by extension; entries with any other extension are ignored.
+					switch (inner.Extension)
+					{
+						case ".kml":
+							readKml(entry);
+							break;
 
-					case ".csv":
-						readCsv(entry);
-						break;
+						case ".csv":
+							readCsv(entry);
+							break;
 
-					case ".jpg":
-						SelectedFlight.HasPhotos = true;
-						readPhotos(entry);
-						break;
+						case ".jpg":
+							SelectedFlight.HasPhotos = true;
+							readPhotos(entry);
+							break;
 
-					case ".lic":
-						readLicense(entry);
-						break;
+						case ".lic":
+							readLicense(entry);
+							break;
+					}
 				}
 			}
-			z.Dispose();
-			z = null;
+			finally
+			{
+				z.Dispose();
+				z = null;
+			}
 		}
 
 		private void readLicense(ZipEntry entry)
