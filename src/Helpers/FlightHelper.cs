@@ -46,19 +46,19 @@ namespace JalsaNix.Plugins.Helpers
             {
                 // Only the first .csv entry is read, and only when its path resolves inside the
                 // working directory.
-                ZipEntry license = ZalsaZa.Entries.Where(e => e.FileName.EndsWith(".csv")).FirstOrDefault();
-                if (license != null && IsInsideFolder(Environment.CurrentDirectory, license.FileName))
+                ZipEntry csvEntry = ZalsaZa.Entries.Where(e => e.FileName.EndsWith(".csv")).FirstOrDefault();
+                if (csvEntry != null && IsInsideFolder(Environment.CurrentDirectory, csvEntry.FileName))
                 {
-                    license.Extract(Environment.CurrentDirectory, ExtractExistingFileAction.OverwriteSilently);
+                    csvEntry.Extract(Environment.CurrentDirectory, ExtractExistingFileAction.OverwriteSilently);
 
-                    CsvConfig config1 = new CsvConfig();
-                    config1.ContainsHeaders = true;
-                    config1.IsReadOnly = true;
-                    config1.Separator = ";";
+                    CsvConfig config = new CsvConfig();
+                    config.ContainsHeaders = true;
+                    config.IsReadOnly = true;
+                    config.Separator = ";";
 
                     // Rows exclude the header line; the file must hold at least one data row or
                     // indexing fails. With a single row, both waypoints are built from it.
-                    CsvDoc doc = new CsvDoc(Environment.CurrentDirectory + "\\" + license.FileName, true, config1, true);
+                    CsvDoc doc = new CsvDoc(Environment.CurrentDirectory + "\\" + csvEntry.FileName, true, config, true);
                     var first = doc.Data[0];
                     var last = doc.Data[doc.Data.Count - 1];
                     waypoints.Add(new FlightWaypoint()
