@@ -28,16 +28,16 @@ namespace JalsaNix.Plugins.Helpers
 
         public static string RelativeDate(DateTime input)
         {
-            TimeSpan oSpan = DateTime.Now.Subtract(input);
-            double TotalMinutes = oSpan.TotalMinutes;
-            string plural = Translations.RelativeTimeAgo;
+            TimeSpan span = DateTime.Now.Subtract(input);
+            double totalMinutes = span.TotalMinutes;
+            string suffix = Translations.RelativeTimeAgo;
 
             // A future input gives a negative span; the magnitude picks the bucket and only the
             // suffix changes.
-            if (TotalMinutes < 0.0)
+            if (totalMinutes < 0.0)
             {
-                TotalMinutes = Math.Abs(TotalMinutes);
-                plural = Translations.RelativeTimeFromNow;
+                totalMinutes = Math.Abs(totalMinutes);
+                suffix = Translations.RelativeTimeFromNow;
             }
 
             // Keys are exclusive upper bounds in minutes, kept ascending by SortedList; 1440 is a
@@ -47,20 +47,20 @@ namespace JalsaNix.Plugins.Helpers
             {
                 {0.75, () => Translations.RelativeTimeLessMinute},
                 {1.5, () => Translations.RelativeTimeAboutMinute},
-                {45, () => string.Format(Translations.RelativeTimeMinutes, Math.Round(TotalMinutes))},
+                {45, () => string.Format(Translations.RelativeTimeMinutes, Math.Round(totalMinutes))},
                 {90, () => Translations.RelativeTimeAboutHour},
-                {1440, () => string.Format(Translations.RelativeTimeAboutHours, Math.Round(Math.Abs(oSpan.TotalHours)))},
+                {1440, () => string.Format(Translations.RelativeTimeAboutHours, Math.Round(Math.Abs(span.TotalHours)))},
                 {2880, () => Translations.RelativeTimeDay},
-                {43200, () => string.Format(Translations.RelativeTimeDays, Math.Floor(Math.Abs(oSpan.TotalDays)))},
+                {43200, () => string.Format(Translations.RelativeTimeDays, Math.Floor(Math.Abs(span.TotalDays)))},
                 {86400, () => Translations.RelativeTimeAboutMonth},
-                {525600, () => string.Format(Translations.RelativeTimeAboutMonths, Math.Floor(Math.Abs(oSpan.TotalDays/30)))},
+                {525600, () => string.Format(Translations.RelativeTimeAboutMonths, Math.Floor(Math.Abs(span.TotalDays/30)))},
                 {1051200, () => Translations.RelativeTimeAboutYear},
-                {double.MaxValue, () => string.Format(Translations.RelativeTimeAboutYears, Math.Floor(Math.Abs(oSpan.TotalDays/365)))}
+                {double.MaxValue, () => string.Format(Translations.RelativeTimeAboutYears, Math.Floor(Math.Abs(span.TotalDays/365)))}
             };
 
             // The double.MaxValue entry makes First always find a match, so any finite span yields
             // a phrase.
-            return (approx.First(n => TotalMinutes < n.Key).Value)() + plural;
+            return (approx.First(n => totalMinutes < n.Key).Value)() + suffix;
         }
     }
 }
