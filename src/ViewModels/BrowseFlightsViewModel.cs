@@ -491,14 +491,14 @@ namespace JalsaNix.Plugins.ViewModels
 			Rows = 0;
 			LicenseInfo = string.Empty;
 			// The archive is disposed after the loop, also when reading an entry throws.
-			ZipFile z = new ZipFile(SelectedFlight.FileInfo.FullName);
+			ZipFile zip = new ZipFile(SelectedFlight.FileInfo.FullName);
 			try
 			{
 				// File sizes above the int range would overflow in this cast.
 				Dimension = (int)SelectedFlight.FileInfo.Length;
 				// The match is case-sensitive, so ".JPG" entries are neither counted nor loaded.
-				SelectedFlight.PhotosCount = z.Entries.Where(e => e.FileName.EndsWith(".jpg")).Count();
-				foreach (var entry in z.Entries)
+				SelectedFlight.PhotosCount = zip.Entries.Where(e => e.FileName.EndsWith(".jpg")).Count();
+				foreach (var entry in zip.Entries)
 				{
 					var inner = new FileInfo(entry.FileName);
 					// Routing goes by extension; entries with any other extension are ignored.
@@ -525,8 +525,7 @@ namespace JalsaNix.Plugins.ViewModels
 			}
 			finally
 			{
-				z.Dispose();
-				z = null;
+				zip.Dispose();
 			}
 		}
 
@@ -547,7 +546,7 @@ namespace JalsaNix.Plugins.ViewModels
 			using (CrcCalculatorStream stream = entry.OpenReader())
 			{
 				byte[] output = new byte[stream.Length];
-				stream.Read(output, 0, (int)output.Length);
+				stream.Read(output, 0, output.Length);
 				Photos.Add(new LocalImage(output) { Name = entry.FileName });
 				RaisePropertyChanged(nameof(Photos));
 				RaisePropertyChanged(nameof(PhotosCount));
@@ -559,7 +558,7 @@ namespace JalsaNix.Plugins.ViewModels
 			using (CrcCalculatorStream stream = entry.OpenReader())
 			{
 				byte[] output = new byte[stream.Length];
-				stream.Read(output, 0, (int)output.Length);
+				stream.Read(output, 0, output.Length);
 				KmlContent = Encoding.Default.GetString(output);
 			}
 		}
@@ -571,7 +570,7 @@ namespace JalsaNix.Plugins.ViewModels
 			using (CrcCalculatorStream stream = entry.OpenReader())
 			{
 				byte[] outputData = new byte[stream.Length];
-				stream.Read(outputData, 0, (int)outputData.Length);
+				stream.Read(outputData, 0, outputData.Length);
 				using (var sr = new StringReader(Encoding.Default.GetString(outputData)))
 				{
 					using (var csv = new CsvReader(sr, CultureInfo.InvariantCulture))
